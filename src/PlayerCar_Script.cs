@@ -155,6 +155,7 @@ public class PlayerCar_Script : MonoBehaviour
 		_Juzoback.Amatarasu = true;
 		Isskiding = true;
 		isCrashed = false;
+		timecount = 0f;
 		parkingSign = GameObject.Find("parkingarea");
 		truckengin = GameObject.Find("truck");
 		((dumpertuchsteering)GetComponent(typeof(dumpertuchsteering))).enabled = false;
