@@ -128,11 +128,12 @@ public class Level
 	{
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Level level = current;
-		switch (word.FirstOrDefault())
+		if (word.Length == 0 || word[0].StartsWith('#'))
 		{
-			case null:
-			case "#":
-				return null;
+			return null;
+		}
+		switch (word[0])
+		{
 			case "pref":
 				if (int.TryParse(word[2], out int value))
 				{
