@@ -543,6 +543,8 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (col.transform.tag == "finish")
 		{
+			PlayerPrefs.SetInt(RuntimeServices.op_Addition("LockedLevel", Application.loadedLevel + 1), Application.loadedLevel + 1);
+			PlayerPrefs.Save();
 			levelComplete.active = true;
 			pauseButton.active = false;
 			curentCoinsCount = (int)DistanceTravelled;

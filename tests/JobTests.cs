@@ -223,7 +223,7 @@ public class JobTests
 		Play("pref besttime 0.5", "run 50", "enter finish");
 		Assert.True(Car.levelComplete.active);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("besttime"));
-		Assert.Equal(0, PlayerPrefs.GetInt("LockedLevel2"));
+		Assert.Equal(2, PlayerPrefs.GetInt("LockedLevel2"));
 		Play("pref besttime 5", "run 50", "enter finish");
 		Assert.Equal(1f, PlayerPrefs.GetFloat("besttime"), 3);
 	}
