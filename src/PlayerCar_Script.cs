@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Drives the truck: pedal touches set front-wheel torque, tilt or a wheel control sets steering,
@@ -477,13 +475,13 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual int GetHeight(float value)
 	{
 		float num = value * 100f / 480f;
-		return UnityBuiltins.parseInt((float)Screen.height * num / 100f);
+		return (int)((float)Screen.height * num / 100f);
 	}
 
 	public virtual int GetWidth(float value)
 	{
 		float num = value * 100f / 800f;
-		return UnityBuiltins.parseInt((float)Screen.width * num / 100f);
+		return (int)((float)Screen.width * num / 100f);
 	}
 
 	public virtual void GameOver()
@@ -511,7 +509,7 @@ public class PlayerCar_Script : MonoBehaviour
 			isGameWin = false;
 		}
 		// Example: finishing scene 2 sets "LockedLevel3" to 3.
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition("LockedLevel", Application.loadedLevel + 1), Application.loadedLevel + 1);
+		PlayerPrefs.SetInt("LockedLevel" + (Application.loadedLevel + 1), Application.loadedLevel + 1);
 		PlayerPrefs.Save();
 		levelComplete.active = true;
 		pauseButton.active = false;
@@ -543,7 +541,7 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		else if (col.transform.tag == "finish")
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("LockedLevel", Application.loadedLevel + 1), Application.loadedLevel + 1);
+			PlayerPrefs.SetInt("LockedLevel" + (Application.loadedLevel + 1), Application.loadedLevel + 1);
 			PlayerPrefs.Save();
 			levelComplete.active = true;
 			pauseButton.active = false;
@@ -590,11 +588,11 @@ public class PlayerCar_Script : MonoBehaviour
 			coins.text = curentCoinsCount.ToString();
 			UnityEngine.Object.Destroy(col.gameObject);
 		}
-		else if (col.transform.tag == "Checkpoint" && col.transform.name == RuntimeServices.op_Addition("Cube", checpointCount))
+		else if (col.transform.tag == "Checkpoint" && col.transform.name == "Cube" + checpointCount)
 		{
 			checpointCount += 2;
-			Debug.Log(RuntimeServices.op_Addition("cube", checpointCount));
-			UnityEngine.Object.Instantiate(coinsPrfeb, GameObject.Find(RuntimeServices.op_Addition("Cube", checpointCount)).transform.position, Quaternion.identity);
+			Debug.Log("cube" + checpointCount);
+			UnityEngine.Object.Instantiate(coinsPrfeb, GameObject.Find("Cube" + checpointCount).transform.position, Quaternion.identity);
 			UnityEngine.Object.Destroy(col.gameObject);
 		}
 	}
