@@ -172,7 +172,7 @@ public class PlayerCar_Script : MonoBehaviour
 		lastPosition = transform.position;
 		// The acceleration bar's width is negative, with 0 as full; on an 800-pixel-wide screen it
 		// starts empty at -300.
-		AccrationBarStart = -0.375f * (float)Screen.width;
+		AccrationBarStart = -0.375f * Screen.width;
 		Rect accrationInset = AccrationBar.pixelInset;
 		accrationInset.width = AccrationBarStart;
 		AccrationBar.pixelInset = accrationInset;
@@ -254,7 +254,7 @@ public class PlayerCar_Script : MonoBehaviour
 			FrontRightWheel.brakeTorque = 0f;
 			SkiddingScript.skidAt = 1f;
 		}
-		DistanceTravelled += (float)((float)speed * Time.deltaTime / 10f);
+		DistanceTravelled += speed * Time.deltaTime / 10f;
 		distance.text = DistanceTravelled.ToString("f0");
 		timecount += Time.deltaTime;
 		if (isCrashed)
@@ -268,18 +268,18 @@ public class PlayerCar_Script : MonoBehaviour
 			// The fuel bar is empty at -Screen.width / 5, which uses integer division. Drain
 			// example: feulValue 2 gives a divisor of 11520, so at 60 mph on an 800-wide screen
 			// the bar loses about 4.2 px/s and empties in about 38 s.
-			if (petrolBar.pixelInset.width > (float)(-(Screen.width / 5)))
+			if (petrolBar.pixelInset.width > -(Screen.width / 5))
 			{
 				Rect petrolInset = petrolBar.pixelInset;
-				petrolInset.width -= (float)speed * Time.deltaTime * (float)Screen.width / (480f * (12f + (float)(feulValue + 1) * 4f));
+				petrolInset.width -= speed * Time.deltaTime * Screen.width / (480f * (12f + (feulValue + 1) * 4f));
 				petrolBar.pixelInset = petrolInset;
 				// The warning shows only inside two narrow bands, so it flickers on and off as
 				// fuel passes through them.
-				if (petrolBar.pixelInset.width < (float)(-(0.1375f * (float)Screen.width)) && petrolBar.pixelInset.width > (float)(-(0.139f * (float)Screen.width)))
+				if (petrolBar.pixelInset.width < -(0.1375f * Screen.width) && petrolBar.pixelInset.width > -(0.139f * Screen.width))
 				{
 					petrolWarnning.active = true;
 				}
-				else if (petrolBar.pixelInset.width < (float)(-(0.13f * (float)Screen.width)) && petrolBar.pixelInset.width > (float)(-(0.1315f * (float)Screen.width)))
+				else if (petrolBar.pixelInset.width < -(0.13f * Screen.width) && petrolBar.pixelInset.width > -(0.1315f * Screen.width))
 				{
 					petrolWarnning.active = true;
 				}
@@ -373,18 +373,18 @@ public class PlayerCar_Script : MonoBehaviour
 		{
 			audio.pitch = 1f;
 		}
-		if ((double)FrontRightWheel.motorTorque < 0.0)
+		if (FrontRightWheel.motorTorque < 0f)
 		{
 			Rect accrationInset = AccrationBar.pixelInset;
 			// Reverse torque uses a negated factor, so the bar fills in both directions and is
 			// clamped at 0, which is full.
-			accrationInset.width = ((AccrationBarStart + FrontRightWheel.motorTorque * ((float)Screen.width * -0.002f) <= 0f) ? (AccrationBarStart + FrontRightWheel.motorTorque * ((float)Screen.width * -0.002f)) : 0f);
+			accrationInset.width = ((AccrationBarStart + FrontRightWheel.motorTorque * (Screen.width * -0.002f) <= 0f) ? (AccrationBarStart + FrontRightWheel.motorTorque * (Screen.width * -0.002f)) : 0f);
 			AccrationBar.pixelInset = accrationInset;
 		}
 		else
 		{
 			Rect accrationInset = AccrationBar.pixelInset;
-			accrationInset.width = ((AccrationBarStart + FrontRightWheel.motorTorque * ((float)Screen.width * 0.002f) <= 0f) ? (AccrationBarStart + FrontRightWheel.motorTorque * ((float)Screen.width * 0.002f)) : 0f);
+			accrationInset.width = ((AccrationBarStart + FrontRightWheel.motorTorque * (Screen.width * 0.002f) <= 0f) ? (AccrationBarStart + FrontRightWheel.motorTorque * (Screen.width * 0.002f)) : 0f);
 			AccrationBar.pixelInset = accrationInset;
 		}
 		// This runs after the space-key block, so these rear brake values are the ones the wheels
@@ -403,7 +403,7 @@ public class PlayerCar_Script : MonoBehaviour
 			Isskiding = true;
 		}
 		// Example: a tilt of 0.5 at a 0.02 s frame gives dir.x 0.2 and a steer angle of 8 degrees.
-		dir.x = Input.acceleration.x * (float)AccelerateVal * Time.deltaTime / 2f;
+		dir.x = Input.acceleration.x * AccelerateVal * Time.deltaTime / 2f;
 		// "steering" 1 selects the wheel control and 0 selects tilt. Any other value leaves the
 		// steer angle unchanged.
 		if (PlayerPrefs.GetInt("steering") == 1)
@@ -475,13 +475,13 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual int GetHeight(float value)
 	{
 		float num = value * 100f / 480f;
-		return (int)((float)Screen.height * num / 100f);
+		return (int)(Screen.height * num / 100f);
 	}
 
 	public virtual int GetWidth(float value)
 	{
 		float num = value * 100f / 800f;
-		return (int)((float)Screen.width * num / 100f);
+		return (int)(Screen.width * num / 100f);
 	}
 
 	public virtual void GameOver()
