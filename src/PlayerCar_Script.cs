@@ -193,38 +193,32 @@ public class PlayerCar_Script : MonoBehaviour
 		EngineTorque += engValue * 50;
 		// susValue 0 gives 0.09 and susValue 8 gives 0.01; a higher upgrade lowers the target
 		// position.
-		float num = (1f - (float)(susValue + 1) / 10f) / 10f;
+		float targetPosition = (1f - (susValue + 1) / 10f) / 10f;
 		JointSpring suspensionSpring = FrontLeftWheel.suspensionSpring;
-		suspensionSpring.targetPosition = num;
+		suspensionSpring.targetPosition = targetPosition;
 		FrontLeftWheel.suspensionSpring = suspensionSpring;
-		num = (1f - (float)(susValue + 1) / 10f) / 10f;
 		suspensionSpring = FrontRightWheel.suspensionSpring;
-		suspensionSpring.targetPosition = num;
+		suspensionSpring.targetPosition = targetPosition;
 		FrontRightWheel.suspensionSpring = suspensionSpring;
-		num = (1f - (float)(susValue + 1) / 10f) / 10f;
 		suspensionSpring = RearLeftWheel.suspensionSpring;
-		suspensionSpring.targetPosition = num;
+		suspensionSpring.targetPosition = targetPosition;
 		RearLeftWheel.suspensionSpring = suspensionSpring;
-		num = (1f - (float)(susValue + 1) / 10f) / 10f;
 		suspensionSpring = RearRightWheel.suspensionSpring;
-		suspensionSpring.targetPosition = num;
+		suspensionSpring.targetPosition = targetPosition;
 		RearRightWheel.suspensionSpring = suspensionSpring;
 		// tyrValue 0 gives an extremum slip of 13 and tyrValue 4 gives 1.
-		num = 16f - (float)(tyrValue + 1) * 3f;
+		float extremumSlip = 16f - (tyrValue + 1) * 3f;
 		WheelFrictionCurve wheelFrictionCurve = FrontLeftWheel.forwardFriction;
-		wheelFrictionCurve.extremumSlip = num;
+		wheelFrictionCurve.extremumSlip = extremumSlip;
 		FrontLeftWheel.forwardFriction = wheelFrictionCurve;
-		num = 16f - (float)(tyrValue + 1) * 3f;
 		wheelFrictionCurve = FrontRightWheel.forwardFriction;
-		wheelFrictionCurve.extremumSlip = num;
+		wheelFrictionCurve.extremumSlip = extremumSlip;
 		FrontRightWheel.forwardFriction = wheelFrictionCurve;
-		num = 16f - (float)(tyrValue + 1) * 3f;
 		wheelFrictionCurve = RearLeftWheel.forwardFriction;
-		wheelFrictionCurve.extremumSlip = num;
+		wheelFrictionCurve.extremumSlip = extremumSlip;
 		RearLeftWheel.forwardFriction = wheelFrictionCurve;
-		num = 16f - (float)(tyrValue + 1) * 3f;
 		wheelFrictionCurve = RearRightWheel.forwardFriction;
-		wheelFrictionCurve.extremumSlip = num;
+		wheelFrictionCurve.extremumSlip = extremumSlip;
 		RearRightWheel.forwardFriction = wheelFrictionCurve;
 	}
 
@@ -440,32 +434,32 @@ public class PlayerCar_Script : MonoBehaviour
 	/// </summary>
 	public virtual void ShiftGears()
 	{
-		int num;
+		int gear;
 		if (EngineRPM >= MaxEngineRPM)
 		{
-			num = CurrentGear;
+			gear = CurrentGear;
 			for (int i = 0; i < GearRatio.Length; i++)
 			{
 				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
-					num = i;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = num;
+			CurrentGear = gear;
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			num = CurrentGear;
-			for (int num2 = GearRatio.Length - 1; num2 >= 0; num2--)
+			gear = CurrentGear;
+			for (int i = GearRatio.Length - 1; i >= 0; i--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num2] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[i] > MinEngineRPM)
 				{
-					num = num2;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = num;
+			CurrentGear = gear;
 		}
 	}
 
@@ -474,14 +468,14 @@ public class PlayerCar_Script : MonoBehaviour
 	/// </summary>
 	public virtual int GetHeight(float value)
 	{
-		float num = value * 100f / 480f;
-		return (int)(Screen.height * num / 100f);
+		float percent = value * 100f / 480f;
+		return (int)(Screen.height * percent / 100f);
 	}
 
 	public virtual int GetWidth(float value)
 	{
-		float num = value * 100f / 800f;
-		return (int)(Screen.width * num / 100f);
+		float percent = value * 100f / 800f;
+		return (int)(Screen.width * percent / 100f);
 	}
 
 	public virtual void GameOver()
