@@ -197,7 +197,7 @@ public class Level
 			+ $" | brakes {c.FrontLeftWheel.brakeTorque}/{c.FrontRightWheel.brakeTorque}/{c.RearLeftWheel.brakeTorque}/{c.RearRightWheel.brakeTorque}"
 			+ $" | petrol {c.petrolBar.pixelInset.width:0.#} | acceleration {c.AccrationBar.pixelInset.width:0.#} | warning {Shown(c.petrolWarnning)}"
 			+ $" | pause menu {Shown(pauseMenu)} | game over {Shown(c.gameOverMenu)} | level complete {Shown(c.levelComplete)}"
-			+ $" | pause button {Shown(c.pauseButton)} | handbrake {Shown(hbreak)} | wheel {(((Behaviour)c.GetComponent(typeof(dumpertuchsteering))).enabled ? "on" : "off")}"
+			+ $" | pause button {Shown(c.pauseButton)} | handbrake {Shown(hbreak)} | wheel {(c.GetComponent<dumpertuchsteering>().enabled ? "on" : "off")}"
 			+ $" | music {(camera.GetComponent(typeof(AudioSource)) is AudioSource { isPlaying: true } ? "on" : "off")} | engine sound {(c.audio.isPlaying ? "on" : "off")}"
 			+ $" | {nextLevel} {PlayerPrefs.GetInt(nextLevel)} | besttime {PlayerPrefs.GetFloat("besttime"):0.##}";
 	}

@@ -156,7 +156,7 @@ public class PlayerCar_Script : MonoBehaviour
 		timecount = 0f;
 		parkingSign = GameObject.Find("parkingarea");
 		truckengin = GameObject.Find("truck");
-		((dumpertuchsteering)GetComponent(typeof(dumpertuchsteering))).enabled = false;
+		GetComponent<dumpertuchsteering>().enabled = false;
 		Sound.is_Sound_On = PlayerPrefs.GetInt("sound") == 0;
 		// Lowers the centre of mass by 1.5 units so the tall truck is harder to roll.
 		rigidbody.centerOfMass = rigidbody.centerOfMass + new Vector3(0f, -1.5f, 0.1f);
@@ -403,14 +403,14 @@ public class PlayerCar_Script : MonoBehaviour
 		if (PlayerPrefs.GetInt("steering") == 1)
 		{
 			print("steering");
-			((dumpertuchsteering)GetComponent(typeof(dumpertuchsteering))).enabled = true;
+			GetComponent<dumpertuchsteering>().enabled = true;
 			FrontLeftWheel.steerAngle = 10 * xAxis;
 			FrontRightWheel.steerAngle = 10 * xAxis;
 		}
 		if (PlayerPrefs.GetInt("steering") == 0)
 		{
 			print("titled");
-			((dumpertuchsteering)GetComponent(typeof(dumpertuchsteering))).enabled = false;
+			GetComponent<dumpertuchsteering>().enabled = false;
 			FrontLeftWheel.steerAngle = AccelerateVal * dir.x;
 			FrontRightWheel.steerAngle = AccelerateVal * dir.x;
 		}
@@ -489,7 +489,7 @@ public class PlayerCar_Script : MonoBehaviour
 		curentCoinsCount = (int)DistanceTravelled;
 		gameOverMenu.active = true;
 		pauseButton.active = false;
-		((dumpertuchsteering)GetComponent(typeof(dumpertuchsteering))).enabled = false;
+		GetComponent<dumpertuchsteering>().enabled = false;
 		Time.timeScale = 0f;
 		SkiddingScript.skidAt = 0f;
 		StopMusic();

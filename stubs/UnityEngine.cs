@@ -83,11 +83,13 @@ namespace UnityEngine
 
 		public new string name => gameObject.name;
 
-		public AudioSource audio => (AudioSource)GetComponent(typeof(AudioSource));
+		public AudioSource audio => GetComponent<AudioSource>();
 
-		public Rigidbody rigidbody => (Rigidbody)GetComponent(typeof(Rigidbody));
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
+
+		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 
 		internal Component Copy() => (Component)MemberwiseClone();
 	}

@@ -187,7 +187,7 @@ public class JobTests
 		Do("run 20");
 		Assert.True(Car.gameOverMenu.active);
 		Assert.False(Car.pauseButton.active);
-		Assert.False(((Behaviour)Car.GetComponent(typeof(dumpertuchsteering))).enabled);
+		Assert.False(Car.GetComponent<dumpertuchsteering>().enabled);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Music.isPlaying);
 		Assert.True(_Juzoback.At_Game_Over);
