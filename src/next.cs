@@ -16,14 +16,6 @@ public class next : MonoBehaviour
 
     public AudioClip click;
 
-    public next()
-    {
-    }
-
-    static next()
-    {
-    }
-
     public virtual void Start()
     {
     }
