@@ -159,7 +159,7 @@ public class PlayerCar_Script : MonoBehaviour
 		GetComponent<dumpertuchsteering>().enabled = false;
 		Sound.is_Sound_On = PlayerPrefs.GetInt("sound") == 0;
 		// Lowers the centre of mass by 1.5 units so the tall truck is harder to roll.
-		rigidbody.centerOfMass = rigidbody.centerOfMass + new Vector3(0f, -1.5f, 0.1f);
+		rigidbody.centerOfMass += new Vector3(0f, -1.5f, 0.1f);
 		// GameOver, levelcomplete and the pause menu leave the time scale at 0, and that carries
 		// into the next scene.
 		Time.timeScale = 1f;
@@ -562,32 +562,32 @@ public class PlayerCar_Script : MonoBehaviour
 			petrolBar.pixelInset = pixelInset;
 			// Refilling restores power that was lost after running dry.
 			EngineTorque = 500 + engValue * 50;
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 		}
 		else if (col.transform.tag == "c50")
 		{
 			curentCoinsCount += 50;
 			coins.text = curentCoinsCount.ToString();
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 		}
 		else if (col.transform.tag == "c100")
 		{
 			curentCoinsCount += 100;
 			coins.text = curentCoinsCount.ToString();
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 		}
 		else if (col.transform.tag == "c500")
 		{
 			curentCoinsCount += 500;
 			coins.text = curentCoinsCount.ToString();
-			UnityEngine.Object.Destroy(col.gameObject);
+			Destroy(col.gameObject);
 		}
 		else if (col.transform.tag == "Checkpoint" && col.transform.name == "Cube" + checpointCount)
 		{
 			checpointCount += 2;
 			Debug.Log("cube" + checpointCount);
-			UnityEngine.Object.Instantiate(coinsPrfeb, GameObject.Find("Cube" + checpointCount).transform.position, Quaternion.identity);
-			UnityEngine.Object.Destroy(col.gameObject);
+			Instantiate(coinsPrfeb, GameObject.Find("Cube" + checpointCount).transform.position, Quaternion.identity);
+			Destroy(col.gameObject);
 		}
 	}
 
